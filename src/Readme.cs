@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+public class Readme : ScriptableObject
+{
+    /// <summary>
+    /// Serializable lets Unity store and show these sections inside the asset.
+    /// </summary>
+    [Serializable]
+    public class Section
+    {
+        public string heading;
+        public string text;
+        public string linkText;
+        public string url;
+    }
+
+    public Texture2D icon;
+    public string title;
+    public Section[] sections;
+    public bool loadedLayout;
+}

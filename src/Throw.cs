@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Throw : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+        
+    }
+}
