@@ -45,6 +45,24 @@ public class Enemy : Fighter
     public override string returnName(){
         return name + " " + number;
     }
+
+    /// <summary>
+    /// A turn of one hit on a random living hero, with its sound and caption, then 1 s of waiting.
+    /// </summary>
+    protected void strikeRandomHero(List<Fighter> fighters, AudioClip sound, string move){
+        if(!waited){
+            List<Fighter> alives = fighters.GetRange(0, 3).FindAll(f => !f.dead);
+
+            BattleScripts.AudioFX.clip = sound;
+            BattleScripts.AudioFX.Play();
+
+            attack(alives[UnityEngine.Random.Range(0, alives.Count)]);
+            showAction(move);
+            waited = true;
+        }else{
+            waitForNextTurn(1);
+        }
+    }
 }
 
 public class FinalBoss: Enemy{
