@@ -271,7 +271,7 @@ public class Menu
                 // The spell must have at least three children, or GetChild throws.
                 for (int i = 0; i < 3; i++)
                 {
-                    spell.transform.GetChild(i).gameObject.SetActive(true);
+                    spellObj.transform.GetChild(i).gameObject.SetActive(true);
                 }
 
                 spellDestroyScript.textColor = textcolor;

@@ -138,6 +138,9 @@ public class BattleTests
         int[] before = p.HeroesHP;
         p.Do("click Magic", "release LeftShift");
         Assert.Equal(new[] { 80, 150, 90 }.Zip(before, (full, hp) => System.Math.Min(full, hp + 40)), p.HeroesHP);
+        // The rain shows on the spawned spell; the prefab stays as it was.
+        Assert.True(Engine.Objects.Last(o => o.name == "MnP(Clone)").transform.GetChild(0).gameObject.activeInHierarchy);
+        Assert.False(p.Battle.spells[10].transform.GetChild(0).gameObject.activeInHierarchy);
         Assert.Null(Buffer.combining);
     }
 
