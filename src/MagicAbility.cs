@@ -1,7 +1,7 @@
 /// <summary>
 /// One spell as Menu.doMagic and SubMenu.executeMagic read it. panelText is its caption; damage
 /// is round(caster damage × baseDMG) less the target's defense × baseDEF, or × extraDEF while it
-/// defends. A heal restores round(caster damage × baseDMG).
+/// defends, and never below 0. A heal restores round(caster damage × baseDMG).
 /// </summary>
 public class MagicAbility
 {

@@ -322,6 +322,7 @@ public class Menu
                         {
                             value = (int)System.Math.Round((double)((int)System.Math.Round(invoker.damage * baseDMG) - recepient.defense * baseDEF));
                         }
+                        value = System.Math.Max(value, 0);
                         recepient.HP -= value;
                         values.Add(value);
                     }

@@ -247,6 +247,7 @@ public class SubMenu //sub menu handling
         {
             dmg = (int)Math.Round((int)Math.Round(invoker.damage * Buffer.selectedAbility.baseDMG) - Buffer.selectedFighter.defense * Buffer.selectedAbility.baseDEF);
         }
+        dmg = Math.Max(dmg, 0); //a stronger defense blocks the whole hit;
         Buffer.selectedFighter.HP -= dmg; //deal damage to a target;
         GameObject.Destroy(previous.attackSubmenu.MenuObj);//destroy submenu;
         // Attack spells spawn on the invoker's battler, not over the target.

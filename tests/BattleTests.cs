@@ -104,8 +104,14 @@ public class BattleTests
         Assert.Equal(123, p["miconid 1"].HP);
 
         p.MenuOf("mage");
+        p["miconid 2"].defense = 100;
         p.Do("key Space", "key Space", "click Magic");
-        Assert.Equal(new[] { 111, 138 }, new[] { p["miconid 1"].HP, p["miconid 2"].HP });
+        Assert.Equal(new[] { 111, 150 }, new[] { p["miconid 1"].HP, p["miconid 2"].HP });
+
+        // A defense above the spell's damage blocks it; it does not heal.
+        p.MenuOf("warrior");
+        p.Do("click Magic", "click miconid 2");
+        Assert.Equal(150, p["miconid 2"].HP);
     }
 
     [Fact]
