@@ -10,8 +10,7 @@ public class MenuControllerScript : MonoBehaviour
     }
     void Update()
     {
-        // GetKey is true on every frame the key is held, so the trigger is set repeatedly.
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
         {
             MenuAnimator.SetTrigger("PressSpace");
         }
