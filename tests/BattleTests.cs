@@ -108,10 +108,12 @@ public class BattleTests
         p.Do("key Space", "key Space", "click Magic");
         Assert.Equal(new[] { 111, 150 }, new[] { p["miconid 1"].HP, p["miconid 2"].HP });
 
-        // A defense above the spell's damage blocks it; it does not heal.
+        // A defense above the spell's damage blocks it; it does not heal. The miconids' turns
+        // came between, and one may have healed itself.
         p.MenuOf("warrior");
+        int before = p["miconid 2"].HP;
         p.Do("click Magic", "click miconid 2");
-        Assert.Equal(150, p["miconid 2"].HP);
+        Assert.Equal(before, p["miconid 2"].HP);
     }
 
     [Fact]
