@@ -60,7 +60,7 @@ public class Ally : Fighter
 }
 
 public class mage : Ally{
-    public mage(): base(5f, 80, 20, 10){
+    public mage(): base(Speed.MAGE, 80, Damage.MAGE, Defense.MAGE){
         HP = Constants.ACTUALHP_MAGE;
     }
 
@@ -72,9 +72,9 @@ public class mage : Ally{
                 hasteTurns = -1;
             }
             // Haste ends once its turns run out and the marker exists. Speed returns to the
-            // constructor value, and the two must match.
+            // constructor value.
             if(hasteTurns <= 0 && Constants.mageHaste != null){
-                speed = 5f;
+                speed = Speed.MAGE;
                 GameObject.Destroy(Constants.mageHaste);
                 Constants.mageHaste = null;
             }
@@ -111,16 +111,15 @@ public class mage : Ally{
     }
 
     public override void updateStats(){
-        // The base values must match the constructor. For example, ABSORBED 4 gives maxHP 92,
-        // defense 18 and damage 32.
+        // For example, ABSORBED 4 gives maxHP 92, defense 18 and damage 32.
         maxHP = 80 + 3 * Constants.ABSORBED;
-        defense = 10 + 2 * Constants.ABSORBED;
-        damage = 20 + 3 * Constants.ABSORBED;
+        defense = Defense.MAGE + 2 * Constants.ABSORBED;
+        damage = Damage.MAGE + 3 * Constants.ABSORBED;
     }
 }
 
 public class priest : Ally{
-    public priest(): base(10f, 90, 27, 12){
+    public priest(): base(Speed.PRIEST, 90, Damage.PRIEST, Defense.PRIEST){
         HP = Constants.ACTUALHP_PRIEST;
     }
 
@@ -130,7 +129,7 @@ public class priest : Ally{
                 hasteTurns = -1;
             }
             if(hasteTurns <= 0 && Constants.priestHaste != null){
-                speed = 10f;
+                speed = Speed.PRIEST;
                 GameObject.Destroy(Constants.priestHaste);
                 Constants.priestHaste = null;
             }
@@ -168,13 +167,13 @@ public class priest : Ally{
 
     public override void updateStats(){
         maxHP = 90 + 3 * Constants.ABSORBED;
-        defense = 12 + 2 * Constants.ABSORBED;
-        damage = 27 + 3 * Constants.ABSORBED;
+        defense = Defense.PRIEST + 2 * Constants.ABSORBED;
+        damage = Damage.PRIEST + 3 * Constants.ABSORBED;
     }
 }
 
 public class warrior : Ally{
-    public warrior(): base(8f, 150, 35, 15){
+    public warrior(): base(Speed.WARRIOR, 150, Damage.WARRIOR, Defense.WARRIOR){
         HP = Constants.ACTUALHP_WARRIOR;
     }
 
@@ -184,7 +183,7 @@ public class warrior : Ally{
                 hasteTurns = -1;
             }
             if(hasteTurns <= 0 && Constants.warriorHaste != null){
-                speed = 8f;
+                speed = Speed.WARRIOR;
                 GameObject.Destroy(Constants.warriorHaste);
                 Constants.warriorHaste = null;
             }
@@ -219,7 +218,7 @@ public class warrior : Ally{
 
     public override void updateStats(){
         maxHP = 150 + 3 * Constants.ABSORBED;
-        defense =  15 + 2 * Constants.ABSORBED;
-        damage = 35 + 3 * Constants.ABSORBED;
+        defense = Defense.WARRIOR + 2 * Constants.ABSORBED;
+        damage = Damage.WARRIOR + 3 * Constants.ABSORBED;
     }
 }

@@ -67,7 +67,7 @@ public class Enemy : Fighter
 
 public class FinalBoss: Enemy{
     private bool healed = false;
-    public FinalBoss(): base(12f, 314, 45, 20){}
+    public FinalBoss(): base(Speed.FINALBOSS, 314, Damage.FINALBOSS, Defense.FINALBOSS){}
 
     public override string returnName(){
         return "Dark Mage";

@@ -16,8 +16,7 @@ public struct Coordinates
 }
 
 /// <summary>
-/// Per-type speed, passed with damage and defence into each fighter's base constructor, as spirit
-/// and ent do.
+/// Per-type speed, passed with damage and defence into each fighter's base constructor.
 /// </summary>
 public class Speed
 {
