@@ -39,11 +39,11 @@ public class Ally : Fighter
 
         // Colour bands by HP fraction are: above 0.5 green, above 0.1 yellow, above 0 red, and
         // exactly 0 grey. With maxHP 80, 40 HP is yellow and 8 HP is red.
-        if(((float) HP / (float) maxHP) > 0.5f){
+        if(((float) HP / maxHP) > 0.5f){
             text.GetComponent<TextMeshProUGUI>().color = Color.green;
-        }else if(((float) HP / (float) maxHP) > 0.1f && ((float) HP / (float) maxHP) <= 0.5f){
+        }else if(((float) HP / maxHP) > 0.1f && ((float) HP / maxHP) <= 0.5f){
             text.GetComponent<TextMeshProUGUI>().color = new Color(1, 1, 0, 1);
-        }else if(((float) HP / (float) maxHP) > 0 && ((float) HP / (float) maxHP) <= 0.1f){
+        }else if(((float) HP / maxHP) > 0 && ((float) HP / maxHP) <= 0.1f){
             text.GetComponent<TextMeshProUGUI>().color = new Color(1, 0, 0, 1);
         }else{
             text.GetComponent<TextMeshProUGUI>().color = new Color(0.5f, 0.5f, 0.5f, 1f);

@@ -189,7 +189,6 @@ public class Battle : MonoBehaviour
                 colors.normalColor = new Color(0.2f, 0.2f, 0.5f, 1);
                 colors.highlightedColor = new Color(0.3f, 0.3f, 0.6f, 1);
                 colors.pressedColor = new Color(0.4f, 0.4f, 0.7f, 1);
-                colors.selectedColor = colors.selectedColor;
                 GameObject.FindGameObjectWithTag("Shiftable").GetComponent<Button>().colors = colors;
                 Buffer.Shifting = true;
             }else{
@@ -197,7 +196,6 @@ public class Battle : MonoBehaviour
                 colors.normalColor = new Color(0.14f, 0.270f, 0.56f, 1);
                 colors.highlightedColor = new Color(0.17f, 0.46f, 0.85f, 1);
                 colors.pressedColor = new Color(0.32f, 0.55f, 0.87f, 1);
-                colors.selectedColor = colors.selectedColor;
                 GameObject.FindGameObjectWithTag("Shiftable").GetComponent<Button>().colors = colors;
                 Buffer.Shifting = false;
             }

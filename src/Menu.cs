@@ -316,11 +316,11 @@ public class Menu
                             // defending, or times baseDEF otherwise, then rounded. For example,
                             // damage 10 and baseDMG 2 give 20. Defense 5 at 0.5 gives 17.5, which
                             // Math.Round takes to even, so 18.
-                            value = (int)System.Math.Round((double)((int)System.Math.Round(invoker.damage * baseDMG) - recepient.defense * extraDEF));
+                            value = (int)System.Math.Round((int)System.Math.Round(invoker.damage * baseDMG) - recepient.defense * extraDEF);
                         }
                         else
                         {
-                            value = (int)System.Math.Round((double)((int)System.Math.Round(invoker.damage * baseDMG) - recepient.defense * baseDEF));
+                            value = (int)System.Math.Round((int)System.Math.Round(invoker.damage * baseDMG) - recepient.defense * baseDEF);
                         }
                         value = System.Math.Max(value, 0);
                         recepient.HP -= value;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using System;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 /// <summary>
 /// Builds a target menu with one button per listed fighter, placed beside the previous menu. A
@@ -83,26 +82,22 @@ public class SubMenu //sub menu handling
         // The target must be set before the action is resolved, because executeAttack and
         // executeMagic read Buffer.selectedFighter.
         Buffer.selectedFighter = usedFighters[0]; //choosing a fighter from the list;
-        UnityAction temp = Functions.stringFunctionToUnityAction(this, method); //creating an action;
-        temp.Invoke(); //performing an action;
+        Functions.stringFunctionToUnityAction(this, method).Invoke(); //creating and performing an action;
     }
     public void returnFighter1()
     {
         Buffer.selectedFighter = usedFighters[1];
-        UnityAction temp = Functions.stringFunctionToUnityAction(this, method);
-        temp.Invoke();
+        Functions.stringFunctionToUnityAction(this, method).Invoke();
     }
     public void returnFighter2()
     {
         Buffer.selectedFighter = usedFighters[2];
-        UnityAction temp = Functions.stringFunctionToUnityAction(this, method);
-        temp.Invoke();
+        Functions.stringFunctionToUnityAction(this, method).Invoke();
     }
     public void returnFighter3()
     {
         Buffer.selectedFighter = usedFighters[3];
-        UnityAction temp = Functions.stringFunctionToUnityAction(this, method);
-        temp.Invoke();
+        Functions.stringFunctionToUnityAction(this, method).Invoke();
     }
     public void giveActions() //setting actions for objects;
     {
