@@ -135,12 +135,12 @@ public class SubMenu //sub menu handling
         int dmg; //calculating damage;
         Color spellColor;
         // Buffer.selectedAbility must already hold the chosen spell when this runs.
-        MagicAbility temp = Buffer.selectedAbility; //in temp we store selected spell we will use;
+        MagicAbility ability = Buffer.selectedAbility; //in ability we store selected spell we will use;
         previous.attack_menu = false;
-        invoker.showAction(temp.panelText); //show which spell we will use;
+        invoker.showAction(ability.panelText); //show which spell we will use;
         GameObject spell_; //used in handling spell animations;
         // Protective fire is recognised only by its panel text matching MAGIC.PF.
-        if (temp.panelText == MAGIC.PF.panelText) //if we have "protective fire"
+        if (ability.panelText == MAGIC.PF.panelText) //if we have "protective fire"
         {
             spell_ = null; //setting to null in order to avoid compiler warning;
             dmg = 0; //no damage is dealt;
@@ -193,11 +193,11 @@ public class SubMenu //sub menu handling
             GameObject.Destroy(previous.MenuObj); //destroying menu object;
         return; //the end of "protective fire;
         }
-        if (temp.heal) //if we are using healing spell (revive and heal);
+        if (ability.heal) //if we are using healing spell (revive and heal);
         {
             spellColor = Color.green;
             // For example, damage 20 with baseDMG 1.5 heals 30, and the result is capped at maxHP.
-            dmg = (int)Math.Round(invoker.damage * temp.baseDMG); //how much we will heal;
+            dmg = (int)Math.Round(invoker.damage * ability.baseDMG); //how much we will heal;
             Buffer.selectedFighter.HP += dmg; //using recovering action;
             if (Buffer.selectedFighter.HP > Buffer.selectedFighter.maxHP) //if HP bigger then maximum;
             {

@@ -19,18 +19,18 @@ public class ent : Enemy
             var choice = (Random.Range(1, 11));
 
             var i = 0;
-            var candidates1 = new List<Fighter>();
+            var candidates = new List<Fighter>();
 
             while(i <3)
             {
                 if(fighters[i].dead == false)
                 {
-                    candidates1.Add(fighters[i]);
+                    candidates.Add(fighters[i]);
                 }
                 i++;
             }
             // Rolled before the switch but only used by the single-target case.
-            var target = Random.Range(0, candidates1.Count);
+            var target = Random.Range(0, candidates.Count);
             switch (choice)
             {
                 case (1):
@@ -46,18 +46,18 @@ public class ent : Enemy
                         {
                             // The foreach casts every living candidate to Ally, so a non-Ally
                             // fighter here throws InvalidCastException.
-                            foreach (Ally knight in candidates1)
+                            foreach (Ally ally in candidates)
                             {
                                  Constants.PRIEST_SHIELD = true;
-                                 attack(knight);
+                                 attack(ally);
                             }
 
                         }
                         else
                         {
-                            foreach (Ally knight in candidates1)
+                            foreach (Ally ally in candidates)
                             {
-                                 attack(knight);
+                                 attack(ally);
                             }
 
                         }
@@ -77,7 +77,7 @@ public class ent : Enemy
                 case (9):
                     {
                         
-                        attack(candidates1[target]);
+                        attack(candidates[target]);
                         BattleScripts.AudioFX.clip = BattleScripts.sounds.EntRoar;
                         BattleScripts.AudioFX.Play();
 

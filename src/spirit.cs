@@ -12,7 +12,7 @@ public class spirit : Enemy
             var choice = (Random.Range(1, 11));
 
             var i = 0;
-            var candidates1 = new List<Fighter>();
+            var candidates = new List<Fighter>();
 
             // Only the first three entries are scanned, so fighters must hold at least three and
             // any beyond index 2 can never be picked.
@@ -20,19 +20,19 @@ public class spirit : Enemy
             {
                 if(fighters[i].dead == false)
                 {
-                    candidates1.Add(fighters[i]);
+                    candidates.Add(fighters[i]);
                 }
                 i++;
             }
             // The int overload of Random.Range excludes the max, so this yields a valid index from
             // 0 to Count - 1.
-            var target = Random.Range(0, candidates1.Count);
+            var target = Random.Range(0, candidates.Count);
 
             
             BattleScripts.AudioFX.clip = BattleScripts.sounds.ghost;
             BattleScripts.AudioFX.Play();
 
-            attack(candidates1[target]);
+            attack(candidates[target]);
             
              showAction("Shadowy strike");
 
